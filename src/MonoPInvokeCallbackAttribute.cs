@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// Only a marker: the constructor ignores its type argument and stores nothing.
+/// </summary>
+public sealed class MonoPInvokeCallbackAttribute : Attribute {
+
+	public MonoPInvokeCallbackAttribute(Type type) {
+	}
+}
