@@ -90,6 +90,7 @@ public static class TableScene
         foreach (string hidden in new[] { "EULADialog", "questionDialog", "MenuExit", "MenuStop" })
             EngineHost.Named(hidden).SetActive(false);
         menu.Dialog.enabled = false;
+        Wire(control.AddComponent<GameControl>(), ("balls", balls), ("stecca", cue), ("StatoP", statoP), ("centerString", CentreString));
     }
 
     /// <summary>Sets the script's public fields: the joins given, and a blank placeholder named after each other field.</summary>
