@@ -35,10 +35,10 @@ public abstract class Table
 
     protected string[] Heard(string message) => heard.Where(h => h.StartsWith(message + " ")).ToArray();
 
-    /// <summary>A shot from the cue as it stands: Shoot, the events that follow, every ball at rest, and the judging.</summary>
+    /// <summary>A shot from the cue as it stands: Shoot, a frame of rolling, the events, every ball at rest, and the judging.</summary>
     protected static void Shot(params string[] events)
     {
-        Do("Cue.Shoot");
+        Do("Cue.Shoot", "wait 1");
         Do(events);
         Do("rest", "wait 2");
     }
