@@ -55,7 +55,7 @@ public static class TableScene
         // The cameras, each turned toward the table's centre once; the viewfinder follows the cue.
         Camera cam0 = Look(NewCamera("Main Camera", new Vector3(24, -26, -38), 38.5f));
         cam0.gameObject.tag = "MainCamera";
-        Camera cam1 = NewCamera("Camera1", new Vector3(6.6f, -40, 7), 60);
+        Camera cam1 = Look(NewCamera("Camera1", new Vector3(6.6f, -40, 7), 60));
         Camera cam2 = Look(NewCamera("Camera2", new Vector3(-52, -36, 40), 35.5f));
         Camera cam3 = Look(NewCamera("Camera3", new Vector3(-16.5f, -1, 4.8f), 37.5f));
 

@@ -17,10 +17,7 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider : Component { }
 
     public class SphereCollider : Collider
     {
@@ -81,7 +78,7 @@ namespace UnityEngine
             foreach (GameObject g in EngineHost.Objects)
             {
                 SphereCollider c = g.GetComponent<SphereCollider>();
-                if (!g.activeSelf || c == null || !c.enabled) continue;
+                if (!g.activeSelf || c == null) continue;
                 float reach = c.radius + radius;
                 Vector3 oc = ray.origin - g.transform.position;
                 float far = oc.sqrMagnitude - reach * reach;
