@@ -41,7 +41,7 @@ public class GameControlTests : Table
         Assert.Equal("1", TextOf("penaltyText"));
         Shot(Hit(9), Cushion, Pot(10));
         Assert.Equal("3", TextOf("penaltyText"));
-        Shot(Hit(3));
+        Shot(Cushion, Hit(3));
         Assert.Equal("cue ball lost", TextOf("stateText"));
         Assert.Equal("0", TextOf("penaltyText"));
         Assert.Equal("2", TextOf("cueBallsText"));
@@ -124,22 +124,26 @@ public class GameControlTests : Table
     public void TheBlackWinsTheRackOnceTheGroupIsDownAndLosesItBefore()
     {
         Play();
-        Shot(Hit(1), Pot(1), Pot(2), Pot(3), Pot(4), Pot(5), Pot(6));
-        Shot(Hit(7), Pot(7));
-        Assert.Equal("black", TextOf("targetText"));
-        Shot(Hit(8), Pot(8));
-        Assert.Equal("rack won", TextOf("stateText"));
-        Assert.Equal("4800", TextOf("scoreText"));
+        for (int won = 1; won <= 3; won++)
+        {
+            Shot(Hit(1), Pot(1), Pot(2), Pot(3), Pot(4), Pot(5), Pot(6));
+            Shot(Hit(7), Pot(7));
+            Assert.Equal("black", TextOf("targetText"));
+            Shot(Hit(8), Pot(8));
+            Assert.Equal("rack won", TextOf("stateText"));
+            Assert.Equal(4800 * won + "", TextOf("scoreText"));
+        }
+        Assert.Equal("4", TextOf("cueBallsText"));
         Assert.Equal("open", TextOf("targetText"));
         Near(new Vector3(-26.5f, -40, 7), Position("Ball8"));
-        Assert.Equal("NewAbilitaStecca 1", Heard("NewAbilitaStecca")[3]);
+        Assert.Equal("NewAbilitaStecca 1", heard[heard.Count - 1]);
 
         Shot(Hit(1), Pot(1));
         Shot(Hit(2), Cushion, Pot(8));
         Assert.Equal("rack lost", TextOf("stateText"));
-        Assert.Equal("4900", TextOf("scoreText"));
+        Assert.Equal("14500", TextOf("scoreText"));
         Assert.Equal(-40, Position("Ball1").y);
-        Assert.Equal("NewAbilitaStecca 1", Heard("NewAbilitaStecca")[5]);
+        Assert.Equal("NewAbilitaStecca 1", heard[heard.Count - 1]);
     }
 
     [Fact]
