@@ -43,10 +43,11 @@ public static class TableScene
             balls[n] = ball;
         }
 
-        // The table: bed, cushions and pockets.
+        // The table: bed, cushions and pockets. The cushions are solid boxes one ball high, their
+        // inner faces on the head (x 11), the foot (x -39) and the sides (z -5.5 and 19.5).
         GameObject bed = Thing("Bed", Centre - new Vector3(0, 0.5f, 0));
-        GameObject cushion1 = Thing("Cushion1", new Vector3(-14, -40, -5.5f));
-        GameObject cushion2 = Thing("Cushion2", new Vector3(-14, -40, 19.5f));
+        GameObject cushion1 = Cushion("Cushion1", new Vector3(-14, -40, -6), new Vector3(11.5f, -40, 7));
+        GameObject cushion2 = Cushion("Cushion2", new Vector3(-14, -40, 20), new Vector3(-39.5f, -40, 7));
         int pocket = 0;
         foreach (float x in new[] { 11f, -14f, -39f })
             foreach (float z in new[] { -5.5f, 19.5f })
@@ -115,6 +116,18 @@ public static class TableScene
         MeshRenderer r = Make<MeshRenderer>(name);
         r.transform.position = position;
         return r.gameObject;
+    }
+
+    /// <summary>A cushion object holding a side box (along x) and an end box (along z).</summary>
+    static GameObject Cushion(string name, Vector3 side, Vector3 end)
+    {
+        GameObject g = Thing(name, side);
+        BoxCollider s = g.AddComponent<BoxCollider>(), e = g.AddComponent<BoxCollider>();
+        s.center = side;
+        s.size = new Vector3(52, 1, 1);
+        e.center = end;
+        e.size = new Vector3(1, 1, 27);
+        return g;
     }
 
     static GameObject Line(string name) => Make<LineRenderer>(name).gameObject;

@@ -21,7 +21,8 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) { Keep(c); }
         void Keep(AudioClip c) { played.Add((c == null ? "nothing" : c.name) + " at " + Num(volume)); }
 
-        internal override string Describe() => "sounds [" + string.Join(", ", played) + "]";
+        internal override string Describe() =>
+            "sounds [" + string.Join(", ", played) + "]" + (AudioListener.volume == 0 ? " (sound off)" : "");
     }
 
     public static class AudioListener

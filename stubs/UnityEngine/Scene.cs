@@ -36,6 +36,7 @@ namespace UnityEngine
 
         /// <summary>The first component of type T, a subclass counting.</summary>
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
+        internal IEnumerable<T> GetComponents<T>() where T : class => components.OfType<T>().ToList();
 
         internal IEnumerable<MonoBehaviour> Scripts => components.OfType<MonoBehaviour>().ToList();
 

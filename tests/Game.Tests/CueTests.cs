@@ -5,6 +5,8 @@ using Xunit;
 public class CueTests : Table
 {
     static readonly Vector3 Baulk = new Vector3(5, -40, 7);
+    /// <summary>Tilted down from over the head cushion (x 11), one k (2) high, to the cue ball.</summary>
+    static readonly Vector3 Tilted = new Vector3(-6, -2, 0).normalized;
     static float Turned => Vector3.Angle(Position("Cue") - Position("CueBall"), new Vector3(1, 0, 0));
 
     [Fact]
@@ -15,11 +17,18 @@ public class CueTests : Table
         Do("Cue.NewAbilitaStecca 1", "wait 1");
         Assert.True(Get<MeshRenderer>("Cue").enabled);
         Near(new Vector3(6.6f, -40, 7), Position("Cue"));
-        Near(new Vector3(-1, 0, 0), Facing("Cue"));
+        Near(Tilted, Facing("Cue"));
         Assert.Contains("line on from (5.00, -40.00, 7.00) to (-24.18, -40.00, 7.00)", Seen("RayB"));
         Assert.True(Get<MeshRenderer>("RayC").enabled);
         Near(new Vector3(-23.38f, -40, 7), Position("RayC"));
         Assert.Contains("line on from (-24.18, -40.00, 7.00) to (-26.00, -40.00, 7.00)", Seen("Path"));
+
+        // Past the rack the aim meets the foot cushion: the ghost ball stands 0.8 before it, with no path.
+        Do("put CueBall 5 -40 15", "Cue.NewAbilitaStecca 1", "wait 1");
+        Assert.Contains("line on from (5.00, -40.00, 15.00) to (-39.00, -40.00, 15.00)", Seen("RayB"));
+        Near(new Vector3(-38.2f, -40, 15), Position("RayC"));
+        Assert.True(Get<MeshRenderer>("RayC").enabled);
+        Assert.False(Get<LineRenderer>("Path").enabled);
     }
 
     [Fact]
@@ -65,7 +74,7 @@ public class CueTests : Table
         Assert.Contains("line off", Seen("RayA"));
         Do("Views.Mirino");
         Assert.Contains("line on from (5.00, -40.00, 7.00) to (-26.91, -40.00, 5.40)", Seen("RayA"));
-        Near(new Vector3(-1, 0, 0), Facing("Cue"));
+        Near(Tilted, Facing("Cue"));
 
         Do("Views.Mirino", "touch began 524 311", "touch moved 800 311 266 0");
         Assert.False(Get<Image>("impatto").enabled);
