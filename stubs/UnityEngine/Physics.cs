@@ -20,17 +20,13 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         /// <summary>
         /// How far along the ray a sphere of this radius first touches the collider, with the point
         /// touched and its normal; -1 when it misses or starts inside.
         /// </summary>
-        internal virtual float Cast(Ray ray, float radius, out Vector3 point, out Vector3 normal)
-        {
-            point = normal = Vector3.zero;
-            return -1;
-        }
+        internal abstract float Cast(Ray ray, float radius, out Vector3 point, out Vector3 normal);
     }
 
     public class SphereCollider : Collider

@@ -51,11 +51,14 @@ namespace UnityEngine
         static System.Collections.Generic.IEnumerable<Camera> Cameras() =>
             EngineHost.Objects.Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.isActiveAndEnabled);
 
+        /// <summary>The tangent of half the field of view.</summary>
+        float HalfTan => (float)Math.Tan(fieldOfView * Math.PI / 360);
+
         /// <summary>A perspective ray from the camera through the pixel (origin bottom left).</summary>
         public Ray ScreenPointToRay(Vector3 pixel)
         {
-            float tan = (float)Math.Tan(fieldOfView * Math.PI / 360), half = Screen.height / 2f;
-            Vector3 local = new Vector3((pixel.x - Screen.width / 2f) / half * tan, (pixel.y - half) / half * tan, 1);
+            float half = Screen.height / 2f;
+            Vector3 local = new Vector3((pixel.x - Screen.width / 2f) / half * HalfTan, (pixel.y - half) / half * HalfTan, 1);
             return new Ray(transform.position, transform.rotation * local);
         }
 
@@ -64,7 +67,7 @@ namespace UnityEngine
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (world - transform.position);
             if (p.z <= 0) return null;
-            float scale = Screen.height / 2f / (float)Math.Tan(fieldOfView * Math.PI / 360) / p.z;
+            float scale = Screen.height / 2f / HalfTan / p.z;
             return new Vector2(Screen.width / 2f + p.x * scale, Screen.height / 2f + p.y * scale).ToString();
         }
 

@@ -38,7 +38,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
         internal IEnumerable<T> GetComponents<T>() where T : class => components.OfType<T>().ToList();
 
-        internal IEnumerable<MonoBehaviour> Scripts => components.OfType<MonoBehaviour>().ToList();
 
         /// <summary>An active object of that name, or null.</summary>
         public static GameObject Find(string name) => all.FirstOrDefault(g => g.activeSelf && g.name == name);
@@ -146,11 +145,11 @@ namespace UnityEngine
         /// <summary>Raises an engine event (a collision) on the object's scripts, if any has it.</summary>
         public static void Raise(GameObject g, string methodName, object value)
         {
-            foreach (MonoBehaviour s in g.Scripts) Invoke(s, methodName, value, true);
+            foreach (MonoBehaviour s in g.GetComponents<MonoBehaviour>()) Invoke(s, methodName, value, true);
         }
 
         static List<MonoBehaviour> Running() =>
-            GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.Scripts).Where(s => s.enabled).ToList();
+            GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(s => s.enabled).ToList();
 
         static void Lifecycle(MonoBehaviour s, string methodName)
         {
@@ -160,7 +159,7 @@ namespace UnityEngine
         internal static bool Call(GameObject g, string methodName, object value)
         {
             bool found = false;
-            foreach (MonoBehaviour s in g.Scripts) found |= Invoke(s, methodName, value, false);
+            foreach (MonoBehaviour s in g.GetComponents<MonoBehaviour>()) found |= Invoke(s, methodName, value, false);
             return found;
         }
 
