@@ -6,7 +6,7 @@ using UnityEngine;
 /// next increment returns to 1.
 /// </summary>
 public class BallCamera : MonoBehaviour {
-    private int view = 1;
+    private int view = 0;
     private bool init;
     private bool miractive;
     public GameObject luce;
@@ -147,6 +147,7 @@ public class BallCamera : MonoBehaviour {
         cam2.enabled = true;
         cam0.enabled = false;
         cam3.enabled = false;
+        view = 1;
         zoom.value = (cam2.fieldOfView - 32.5f) / 6;
         luce.transform.rotation = Quaternion.Euler(new Vector3(110f, 90f, 0f));
     }

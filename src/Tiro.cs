@@ -187,7 +187,7 @@ public class Tiro : MonoBehaviour {
                 if (Physics.Raycast(ray1, out hit1, 44f*k))
                 {
                     angle = Mathf.Rad2Deg*Mathf.Atan2(k, hit1.distance);
-                    var relativePos = boccino.transform.position - new Vector3(hit1.point.x, boccino.transform.position.y+k ,hit1.point.z);
+                    var relativePos = this.transform.position - new Vector3(hit1.point.x, boccino.transform.position.y+k ,hit1.point.z);
                     this.transform.rotation = Quaternion.LookRotation(relativePos);
                 }
                 else
@@ -726,8 +726,8 @@ public class Tiro : MonoBehaviour {
                     }
                     if (viewcam.isActiveAndEnabled)
                     {
-                        if(Vector2.Distance(new Vector2(impatto.transform.position.x + deltapos.x,
-                                                        impatto.transform.position.y + deltapos.y),
+                        if(Vector2.Distance(new Vector2(impatto.transform.position.x,
+                                                        impatto.transform.position.y),
                                                         new Vector2(Screen.width/2f,Screen.height/2f)) > 100*k )
                         {
                             impatto.transform.position = new Vector3(Screen.width/2f, Screen.height/2f,impatto.transform.position.z);

@@ -5,8 +5,8 @@ using Xunit;
 public class CueTests : Table
 {
     static readonly Vector3 Baulk = new Vector3(5, -40, 7);
-    /// <summary>Tilted down from over the head cushion (x 11), one k (2) high, to the cue ball.</summary>
-    static readonly Vector3 Tilted = new Vector3(-6, -2, 0).normalized;
+    /// <summary>Tilted down from over the head cushion (x 11), one k (2) high, to the cue (x 6.6).</summary>
+    static readonly Vector3 Tilted = new Vector3(-4.4f, -2, 0).normalized;
     static float Turned => Vector3.Angle(Position("Cue") - Position("CueBall"), new Vector3(1, 0, 0));
 
     [Fact]
@@ -76,9 +76,9 @@ public class CueTests : Table
         Assert.Contains("line on from (5.00, -40.00, 7.00) to (-26.91, -40.00, 5.40)", Seen("RayA"));
         Near(Tilted, Facing("Cue"));
 
-        Do("Views.Mirino", "touch began 524 311", "touch moved 800 311 266 0");
+        Do("Views.Mirino", "touch began 524 311", "touch moved 724 311 200 0", "touch moved 716 311 -8 0");
         Assert.False(Get<Image>("impatto").enabled);
-        Do("touch ended 800 311", "Views.Mirino");
+        Do("touch ended 716 311", "Views.Mirino");
         Assert.Equal(524, Get<Image>("impatto").transform.position.x);
         Assert.Contains("line off", Seen("RayA"));
     }
