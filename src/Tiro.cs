@@ -156,7 +156,7 @@ public class Tiro : MonoBehaviour {
             if (!boccino.GetComponent<Rigidbody>().IsSleeping())
             {
                 // GControl learns whether this was the break before spaccata is cleared below.
-                GControl.SendMessage("Shot", spaccata ? true : false);
+                GControl.SendMessage("Shot", spaccata);
                 shoot = false;
                 spaccata = false;
                 replaced = false;
@@ -326,8 +326,8 @@ public class Tiro : MonoBehaviour {
                                 // Touching the ball either moves it (ball in hand, replaced) or
                                 // starts turning the cue (otherwise). These two states never hold
                                 // together.
-                                canmove = (replaced) ? true : false;
-                                canturn = (replaced) ? false : true;
+                                canmove = replaced;
+                                canturn = !replaced;
                         }
                         else
                         { canmove = canturn = false; }
@@ -374,8 +374,8 @@ public class Tiro : MonoBehaviour {
                         Vector3 cross1 = Vector3.Cross(direz2D, deltapos);
                         // gira flips the turn direction while cam2 is active, so dragging on
                         // screen turns the cue the same way from that view.
-                        this.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z) * 1, 0), 75 * Time.deltaTime);
-                        camera1.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z) * 1, 0), 75 * Time.deltaTime);
+                        this.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z), 0), 75 * Time.deltaTime);
+                        camera1.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z), 0), 75 * Time.deltaTime);
                         // Unity normalises a ray's direction, so the division only changes the
                         // length of the vector, not the cast.
                         Ray ray2 = new Ray(boccino.transform.position, (boccino.transform.position - camera1.transform.position) / 5);
@@ -495,8 +495,8 @@ public class Tiro : MonoBehaviour {
                             Vector3 cross1 = Vector3.Cross(direz2D, deltapos);
                             // Drag turning speed grows with drag speed: 10° per pixel per second
                             // of deltaPosition.
-                            this.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z) * 1, 0), touch.deltaPosition.magnitude * 10 * Time.deltaTime);
-                            camera1.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z) * 1, 0), touch.deltaPosition.magnitude * 10 * Time.deltaTime);
+                            this.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z), 0), touch.deltaPosition.magnitude * 10 * Time.deltaTime);
+                            camera1.transform.RotateAround(boccino.transform.position, new Vector3(0, gira * Mathf.Sign(cross1.z), 0), touch.deltaPosition.magnitude * 10 * Time.deltaTime);
                         }
                         else
                         {
