@@ -76,7 +76,6 @@ public class Tiro : MonoBehaviour {
                 Vector3 puntarrivo = new Vector3(boccino.transform.position.x + 0.5f * (this.transform.position.x - boccino.transform.position.x), boccino.transform.position.y, boccino.transform.position.z + 0.5f * (this.transform.position.z - boccino.transform.position.z));
                 Vector3 direzione = (boccino.transform.position - puntarrivo).normalized;
                 rd.GetComponent<LineRenderer>().enabled = true;
-                rd.GetComponent<LineRenderer>().enabled = true;
                 Ray rayrd = new Ray(boccino.transform.position, direzione);
                 RaycastHit hitrd;
                 if (Physics.Raycast(rayrd, out hitrd, Mathf.Infinity))
@@ -96,12 +95,10 @@ public class Tiro : MonoBehaviour {
             else
             {
                 rd.GetComponent<LineRenderer>().enabled = false;
-                rd.GetComponent<LineRenderer>().enabled = false;
             }
         }
         else
         {
-            rd.GetComponent<LineRenderer>().enabled = false;
             rd.GetComponent<LineRenderer>().enabled = false;
         }
 
